@@ -215,7 +215,9 @@ public class game_manager : MonoBehaviour {
 		Scene active_scene = SceneManager.GetActiveScene();
 		active_scene_name = active_scene.name;
 
-		img_full_version.SetActive (false);
+		if (img_full_version != null) {
+			img_full_version.SetActive (false);
+		}
 
 		if (active_scene_name.Equals ("start")) {
 			
@@ -1563,6 +1565,8 @@ public class game_manager : MonoBehaviour {
 				SceneManager.LoadScene ("learn_menu");
 			} else if (active_scene_name.Equals ("learn_handfoot")) {
 				SceneManager.LoadScene ("learn_menu");
+			} else if (active_scene_name.StartsWith ("test_")) {
+				SceneManager.LoadScene ("test_menu");
 			} else if (active_scene_name.Equals ("sales")) {
 				SceneManager.LoadScene (GlobalValues.before_sales_screen);
 			}

@@ -8,6 +8,8 @@ using UnityEngine.UI;
 public static class scene_stand_in {
 
 	public static game_manager manager;
+	// names of objects that a test leaves out of the scenes it loads
+	public static List<string> left_out = new List<string> ();
 	static List<string> scene_names = new List<string> { "start", "rate", "learn_menu", "learn", "test_type", "test_menu", "test_listen", "test_read", "sales" };
 
 	static scene_stand_in () {
@@ -100,6 +102,7 @@ public static class scene_stand_in {
 		}
 		manager = add ("game_manager", typeof(game_manager), typeof(AudioSource)).GetComponent<game_manager> ();
 		manager.btn_sound = new AudioClip { name = "btn_sound" };
+		GameObject.scene_objects.RemoveAll (go => left_out.Contains (go.name));
 	}
 
 	static GameObject add (string name, params System.Type[] component_types) {

@@ -23,6 +23,7 @@ public class game_tests {
 		Application.quit_asked = false;
 		AudioSource.last_played = null;
 		AdMobManager.instance.interstitials_shown = 0;
+		scene_stand_in.left_out.Clear ();
 	}
 
 	static string scene { get { return SceneManager.GetActiveScene ().name; } }
@@ -122,6 +123,8 @@ public class game_tests {
 	[Fact]
 	public void learning_a_word_set_steps_through_its_words () {
 		load ("learn_menu");
+		// the learn scene holds no full-version image
+		scene_stand_in.left_out.Add ("img_full_version");
 		call (m => m.load_learn_scene ("easy"));
 		Assert.Equal ("learn", scene);
 		Assert.Equal ("1 / 10", find ("txt_current_word_no").GetComponent<Text> ().text);
