@@ -161,9 +161,7 @@ public class game_manager : MonoBehaviour {
 			//learn menu
 			if (btn_muscular != null) {
 				
-				GameObject[] GameObjects = GameObject.FindGameObjectsWithTag ("locked");
-
-				foreach (GameObject go in GameObjects)
+				foreach (GameObject go in GameObject.FindGameObjectsWithTag ("locked"))
 				{
 					Destroy(go); 
 				} 
@@ -212,8 +210,7 @@ public class game_manager : MonoBehaviour {
 
 	void Start () {
 
-		Scene active_scene = SceneManager.GetActiveScene();
-		active_scene_name = active_scene.name;
+		active_scene_name = SceneManager.GetActiveScene().name;
 
 		if (img_full_version != null) {
 			img_full_version.SetActive (false);
@@ -1206,8 +1203,7 @@ public class game_manager : MonoBehaviour {
 		if (GlobalValues.current_word_no <= GlobalValues.word_count) {
 			GlobalValues.current_word_no = GlobalValues.current_word_no + 1;
 			if (GlobalValues.selected_set_name.Equals ("muscles")) {
-				int temp = GlobalValues.current_word_no - 1;
-				GameObject.Find(temp.ToString()).GetComponent<CanvasGroup>().alpha = 0;
+				GameObject.Find((GlobalValues.current_word_no - 1).ToString()).GetComponent<CanvasGroup>().alpha = 0;
 				GameObject.Find(GlobalValues.current_word_no.ToString()).GetComponent<CanvasGroup>().alpha = 1;
 				if (GlobalValues.current_word_no == 6) {
 					img_word.GetComponent<Image>().sprite = Resources.Load<Sprite> (GlobalValues.resource_path+"/"+GlobalValues.selected_set_name+"/images/muscles_front");
@@ -1268,8 +1264,7 @@ public class game_manager : MonoBehaviour {
 		if (GlobalValues.current_word_no > 1) {
 			GlobalValues.current_word_no = GlobalValues.current_word_no - 1;
 			if (GlobalValues.selected_set_name.Equals ("muscles")) {
-				int temp = GlobalValues.current_word_no + 1;
-				GameObject.Find(temp.ToString()).GetComponent<CanvasGroup>().alpha = 0;
+				GameObject.Find((GlobalValues.current_word_no + 1).ToString()).GetComponent<CanvasGroup>().alpha = 0;
 				GameObject.Find(GlobalValues.current_word_no.ToString()).GetComponent<CanvasGroup>().alpha = 1;
 				if (GlobalValues.current_word_no == 6) {
 					img_word.GetComponent<Image>().sprite = Resources.Load<Sprite> (GlobalValues.resource_path+"/"+GlobalValues.selected_set_name+"/images/muscles_front");
