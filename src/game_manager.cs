@@ -396,7 +396,7 @@ public class game_manager : MonoBehaviour {
 
 			int start_count = 1;
 			int img_side = Random.Range(0, 2);
-			for (int i = 1; i <= 14; i++) {
+			for (int i = 1; i <= GlobalValues.muscles_count; i++) {
 				GameObject.Find (i.ToString ()).GetComponent<CanvasGroup> ().alpha = 0;
 
 				GameObject.Find ("t" + i.ToString ()).GetComponent<CanvasGroup> ().alpha = 0;
@@ -423,7 +423,7 @@ public class game_manager : MonoBehaviour {
 				}
 
 			} else {
-				GlobalValues.word_count = 14;
+				GlobalValues.word_count = GlobalValues.muscles_count;
 				start_count = 7;
 				for (int i = start_count; i <= GlobalValues.word_count; i++) {
 					word_list.Add (i);
@@ -465,7 +465,7 @@ public class game_manager : MonoBehaviour {
 
 			int start_count = 1;
 			int img_side = Random.Range(0, 2);
-			for (int i = 1; i <= 21; i++) {
+			for (int i = 1; i <= GlobalValues.circulatory_count; i++) {
 				GameObject.Find (i.ToString ()).GetComponent<CanvasGroup> ().alpha = 0;
 
 				GameObject.Find ("t" + i.ToString ()).GetComponent<CanvasGroup> ().alpha = 0;
@@ -492,7 +492,7 @@ public class game_manager : MonoBehaviour {
 				}
 
 			} else {
-				GlobalValues.word_count = 21;
+				GlobalValues.word_count = GlobalValues.circulatory_count;
 				start_count = 16;
 				for (int i = start_count; i <= GlobalValues.word_count; i++) {
 					word_list.Add (i);
@@ -535,7 +535,7 @@ public class game_manager : MonoBehaviour {
 
 			int start_count = 1;
 			int img_side = Random.Range(0, 2);
-			for (int i = 1; i <= 26; i++) {
+			for (int i = 1; i <= GlobalValues.reproductive_count; i++) {
 				GameObject.Find (i.ToString ()).GetComponent<CanvasGroup> ().alpha = 0;
 
 				GameObject.Find ("t" + i.ToString ()).GetComponent<CanvasGroup> ().alpha = 0;
@@ -562,7 +562,7 @@ public class game_manager : MonoBehaviour {
 				}
 
 			} else {
-				GlobalValues.word_count = 26;
+				GlobalValues.word_count = GlobalValues.reproductive_count;
 				start_count = 17;
 				for (int i = start_count; i <= GlobalValues.word_count; i++) {
 					word_list.Add (i);
@@ -604,7 +604,7 @@ public class game_manager : MonoBehaviour {
 
 
 		word_list = new List<int> ();
-		for (int i = 1; i <= 14; i++) {
+		for (int i = 1; i <= GlobalValues.muscles_count; i++) {
 			GameObject.Find (i.ToString ()).GetComponent<CanvasGroup> ().alpha = 0;
 
 			GameObject.Find ("t" + i.ToString ()).GetComponent<CanvasGroup> ().alpha = 0;
@@ -630,7 +630,7 @@ public class game_manager : MonoBehaviour {
 			img_word.GetComponent<Image>().sprite = Resources.Load<Sprite> (GlobalValues.resource_path+"/"+GlobalValues.selected_set_name+"/images/muscles_front");
 
 		} else {
-			GlobalValues.word_count = 14;
+			GlobalValues.word_count = GlobalValues.muscles_count;
 			for (int i = 7; i <= GlobalValues.word_count; i++) {
 				word_list.Add (i);
 				GameObject.Find (i.ToString ()).GetComponent<CanvasGroup> ().alpha = 0;
@@ -690,7 +690,7 @@ public class game_manager : MonoBehaviour {
 
 
 		word_list = new List<int> ();
-		for (int i = 1; i <= 21; i++) {
+		for (int i = 1; i <= GlobalValues.circulatory_count; i++) {
 			GameObject.Find (i.ToString ()).GetComponent<CanvasGroup> ().alpha = 0;
 
 			GameObject.Find ("t" + i.ToString ()).GetComponent<CanvasGroup> ().alpha = 0;
@@ -716,7 +716,7 @@ public class game_manager : MonoBehaviour {
 			img_word.GetComponent<Image>().sprite = Resources.Load<Sprite> (GlobalValues.resource_path+"/"+GlobalValues.selected_set_name+"/images/circulatory1");
 
 		} else {
-			GlobalValues.word_count = 21;
+			GlobalValues.word_count = GlobalValues.circulatory_count;
 			for (int i = 16; i <= GlobalValues.word_count; i++) {
 				word_list.Add (i);
 				GameObject.Find (i.ToString ()).GetComponent<CanvasGroup> ().alpha = 0;
@@ -775,7 +775,7 @@ public class game_manager : MonoBehaviour {
 
 
 		word_list = new List<int> ();
-		for (int i = 1; i <= 26; i++) {
+		for (int i = 1; i <= GlobalValues.reproductive_count; i++) {
 			GameObject.Find (i.ToString ()).GetComponent<CanvasGroup> ().alpha = 0;
 
 			GameObject.Find ("t" + i.ToString ()).GetComponent<CanvasGroup> ().alpha = 0;
@@ -801,7 +801,7 @@ public class game_manager : MonoBehaviour {
 			img_word.GetComponent<Image>().sprite = Resources.Load<Sprite> (GlobalValues.resource_path+"/"+GlobalValues.selected_set_name+"/images/reproductive_male");
 
 		} else {
-			GlobalValues.word_count = 26;
+			GlobalValues.word_count = GlobalValues.reproductive_count;
 			for (int i = 17; i <= GlobalValues.word_count; i++) {
 				word_list.Add (i);
 				GameObject.Find (i.ToString ()).GetComponent<CanvasGroup> ().alpha = 0;
